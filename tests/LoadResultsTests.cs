@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Elnovex.PAR.Tests
+{
+	/// <summary>
+	/// Hosts the control as the example does: a form, the control docked, Initialize, then shown.
+	/// </summary>
+	public class Host : IDisposable
+	{
+		public const string Results = "2\nID;A;B;Y1;Y2\nID;Input A;Input B;Output 1;Output 2\nint;double;string;double;double\ntrue;true;false;true;true\n"
+			+ "1;1;x;10;5\n2;1;y;30;\n3;2;x;20;-5\n4;2;y;40;5\n";
+
+		public readonly Form Form = new Form();
+		public readonly ParametricAnalysisResults Control = new ParametricAnalysisResults();
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "par-" + Guid.NewGuid().ToString("N"));
+
+		public Host(string results = Results)
+		{
+			Directory.CreateDirectory(Dir);
+			File.WriteAllText(Path.Combine(Dir, "results.txt"), results);
+			Control.Dock = DockStyle.Fill;
+			Form.Controls.Add(Control);
+			Control.Initialize("Test", "Title", Path.Combine(Dir, "results.txt"), Path.Combine(Dir, "selection.txt"), Path.Combine(Dir, "export"));
+			Form.Show();
+			Application.DoEvents();
+		}
+
+		public T Get<T>(string field)
+		{
+			return (T)typeof(ParametricAnalysisResults).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control);
+		}
+
+		public C1FlexGrid Grid { get { return Get<C1FlexGrid>("combinationsGrid"); } }
+
+		public void Dispose()
+		{
+			Form.Dispose();
+			Directory.Delete(Dir, true);
+		}
+	}
+
+	public class LoadResultsTests
+	{
+		[Fact]
+		public void InitializeLoadsGridBandsRepresentationAndChart()
+		{
+			using (Host h = new Host())
+			{
+				C1FlexGrid grid = h.Grid;
+				Assert.Equal(2, grid.Rows.Fixed);
+				Assert.Equal("ID", grid.Cols[1].Name);
+				Assert.Equal(3, grid.GetData(4, 1));
+				Assert.Equal(20.0, grid.GetData(4, 4));
+				Assert.Equal(DBNull.Value, grid.GetData(3, 5));
+				Assert.Equal("Input A", grid.GetData(1, 2));
+				Assert.Equal("ID", grid.GetData(0, 1));
+				Assert.Equal("Variable parameters", grid.GetData(0, 2));
+				Assert.Equal("Monitored results", grid.GetData(0, 5));
+				Assert.False(grid.Cols["B"].Visible);
+				Assert.True(grid.Cols["Y1"].Visible);
+				Assert.Equal(2 + 4 + 2, grid.Rows.Count);
+				Assert.Equal("Combinations (4)", h.Get<C1.Win.C1Command.C1DockingTabPage>("dtpParametricSettings").Text);
+
+				C1FlexGrid representation = h.Get<C1FlexGrid>("representationGrid");
+				Assert.Equal(1 + 2, representation.Rows.Count);
+				Assert.Equal("Y2", representation[2, representation.Cols["Name"].Index]);
+				Assert.Equal("Chart type", representation.GetData(0, representation.Cols["ChartType"].Index));
+
+				C1.Win.C1Chart.C1Chart chart = h.Get<C1.Win.C1Chart.C1Chart>("chart");
+				Assert.Equal(2, chart.ChartGroups[0].ChartData.SeriesList.Count);
+			}
+		}
+
+		[Fact]
+		public void ReadResultsStopsOnFileEndingBeforeData()
+		{
+			ParametricAnalysisResults control = new ParametricAnalysisResults();
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "2\nID;A;Y1;Y2\nID;A;Y1;Y2\n");
+			control.ReadResults(file);
+			Assert.Null(typeof(ParametricAnalysisResults).GetField("mResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control));
+			control.UpdateCombinationsGrid();
+			File.Delete(file);
+		}
+	}
+}
