@@ -111,7 +111,7 @@ namespace Elnovex.PAR
 			UpdatePanelRepresentationSize();
 
 			comboChartType.SelectedIndex = 0;
-			comboSensitivity.SelectedIndex = 0;
+			comboSensitivity.SelectedIndex = mShowAllDelta ? 1 : 0;
 
 			LoadForm = false;
 		}

@@ -25,6 +25,7 @@ namespace Elnovex.PAR.Tests
 		{
 			Directory.CreateDirectory(Dir);
 			File.WriteAllText(Path.Combine(Dir, "results.txt"), results);
+			Form.Size = new System.Drawing.Size(900, 700);
 			Control.Dock = DockStyle.Fill;
 			Form.Controls.Add(Control);
 			Control.Initialize("Test", "Title", Path.Combine(Dir, "results.txt"), Path.Combine(Dir, "selection.txt"), Path.Combine(Dir, "export"));
@@ -38,6 +39,19 @@ namespace Elnovex.PAR.Tests
 		}
 
 		public C1FlexGrid Grid { get { return Get<C1FlexGrid>("combinationsGrid"); } }
+
+		public string[] Selection { get { return File.ReadAllLines(Path.Combine(Dir, "selection.txt")); } }
+
+		/// <summary>Paints the grid and returns each cell's arguments as the project's OwnerDrawCell handler left them.</summary>
+		public System.Collections.Generic.Dictionary<string, OwnerDrawCellEventArgs> Paint()
+		{
+			var cells = new System.Collections.Generic.Dictionary<string, OwnerDrawCellEventArgs>();
+			OwnerDrawCellEventHandler handler = (s, e) => cells[e.Row + "," + e.Col] = e;
+			Grid.OwnerDrawCell += handler;
+			Grid.Refresh();
+			Grid.OwnerDrawCell -= handler;
+			return cells;
+		}
 
 		public void Dispose()
 		{
