@@ -1063,8 +1063,8 @@ namespace Elnovex.PAR
 
 				// For the export, row 0 and the fixed column 0 are hidden and the header colours
 				// changed. They are put back after SaveExcel.
-				combinationsGrid.Rows[0].Visible = false;
 				combinationsGrid.Cols[0].Visible = false;
+				combinationsGrid.Rows[0].Visible = false;
 
 				combinationsGrid.Styles.Fixed.BackColor = Color.LightGray;
 				combinationsGrid.Styles["FixedInput"].BackColor = Color.DarkGray;
