@@ -93,6 +93,50 @@ namespace Elnovex.PAR.Tests
 		}
 
 		[Fact]
+		public void PanelsStackAndSplitterDragsKeepTheirLimits()
+		{
+			using (Host h = new Host())
+			{
+				Control container = h.Get<Control>("c1SplitContainer1");
+				Control top = h.Get<Control>("panelCombinations"), chart = h.Get<Control>("panelChart"), bottom = h.Get<Control>("panelRepresentation");
+				Assert.Equal(0, top.Top);
+				Assert.True(top.Bottom < chart.Top && chart.Bottom < bottom.Top);
+				Assert.Equal(container.ClientSize.Height, bottom.Bottom);
+				Assert.Equal(3 * 19 + 2 + 11, bottom.Height);
+
+				Action<string, int> mouse = (name, y) => typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(container, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 100, y, 0) });
+				// The representation panel cannot grow past its rows; the combinations panel can.
+				mouse("OnMouseMove", bottom.Top - 2);
+				mouse("OnMouseDown", bottom.Top - 2);
+				mouse("OnMouseMove", bottom.Top - 100);
+				mouse("OnMouseUp", bottom.Top - 100);
+				Assert.Equal(3 * 19 + 2 + 11, bottom.Height);
+				int height = top.Height;
+				mouse("OnMouseDown", top.Bottom + 2);
+				mouse("OnMouseMove", top.Bottom + 52);
+				mouse("OnMouseUp", top.Bottom + 52);
+				Assert.Equal(height + 50, top.Height);
+			}
+		}
+
+		[Fact]
+		public void ChartTypeConvertsToItsLocalizedTextAndBack()
+		{
+			Assembly assembly = typeof(ParametricAnalysisResults).Assembly;
+			Type chartType = assembly.GetType("Elnovex.PAR.DataSeriesRepresentation+ChartTypeEnum");
+			System.Resources.ResourceManager local = new System.Resources.ResourceManager("Elnovex.PAR.Localization.Local", assembly);
+			System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(chartType);
+			foreach (object value in Enum.GetValues(chartType))
+			{
+				string text = converter.ConvertToString(value);
+				Assert.Equal(local.GetString("DataSeriesRepresentation_ChartTypeEnum_" + value), text);
+				Assert.Equal(value, converter.ConvertFromString(text));
+			}
+			Assert.Throws<ArgumentException>(() => converter.ConvertFromString("Pie"));
+		}
+
+		[Fact]
 		public void ReadResultsStopsOnFileEndingBeforeData()
 		{
 			ParametricAnalysisResults control = new ParametricAnalysisResults();
