@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne's C1Chart (C1.Win.C1Chart), written for this project: series in two groups, colours
-// generated on Add, holes, axis ranges from the data, labels, pixel <-> data mapping, X pan/zoom through Transform.
+// generated on Add, holes, axis ranges from the data, labels, pixel <-> data mapping, X pan through Transform.
 // The drawing is a plain stand-in.
 using System;
 using System.Collections.Generic;
@@ -71,9 +71,9 @@ namespace C1.Win.C1Chart
 		public string RotateData { get; set; }
 		public string ScaleData { get; set; }
 		public string TranslationData { get; set; } = "";
-		public string ZoomData { get; set; } = "";
+		public string ZoomData { get; set; }
 
-		// "axis;modifier key;mouse button"; only X-axis actions are carried out.
+		// "axis;modifier key;mouse button"; only an X-axis pan is carried out.
 		internal static bool Matches(string data, MouseButtons button)
 		{
 			string[] p = (data ?? "").Split(';');
@@ -331,8 +331,8 @@ namespace C1.Win.C1Chart
 
 	public class C1Chart : Control, ISupportInitialize
 	{
-		private int mDragMode; // 0 none, 1 pan, 2 zoom
-		private int mDragX, mDragX2;
+		private bool mPanning;
+		private int mDragX;
 		private double mDragMin, mDragMax;
 		private bool mDragged;
 
@@ -551,12 +551,6 @@ namespace C1.Win.C1Chart
 				g.ResetClip();
 				if (!radar && ax.OnTop) g.DrawLine(xPen, r.Left, xAxisY, r.Right, xAxisY);
 			}
-			if (mDragMode == 2)
-			{
-				RectangleF sel = RectangleF.FromLTRB(Math.Min(mDragX, mDragX2), r.Top, Math.Max(mDragX, mDragX2), r.Bottom);
-				using (Brush b = new SolidBrush(Color.FromArgb(70, SystemColors.Highlight))) g.FillRectangle(b, sel);
-				g.DrawRectangle(SystemPens.Highlight, sel.X, sel.Y, sel.Width, sel.Height);
-			}
 		}
 
 		private static void DrawMarker(Graphics g, Brush b, PointF p, int size)
@@ -568,7 +562,7 @@ namespace C1.Win.C1Chart
 		{
 			List<Pt> pts = Geometry(grp, false);
 			if (pts.Count == 0) return;
-			float d = pts[0].D, origin = Base(grp.YAxis.R, grp.YAxis.Origin, r);
+			float d = pts[0].D;
 			if (grp.ChartType == Chart2DTypeEnum.Bar)
 			{
 				// Back rows first; a 3D bar gets a darker top and side face.
@@ -593,7 +587,7 @@ namespace C1.Win.C1Chart
 			{
 				ChartDataSeries s = series.First().S;
 				using (Brush fill = new SolidBrush(Color.FromArgb(s.FillStyle.Alpha, s.FillStyle.Color1)))
-				using (Pen pen = new Pen(s.LineStyle.Color, s.LineStyle.Thickness) { LineJoin = LineJoin.Round }, outline = new Pen(s.FillStyle.Color1))
+				using (Pen pen = new Pen(s.LineStyle.Color, s.LineStyle.Thickness) { LineJoin = LineJoin.Round })
 				{
 					PointF[] all = series.Select(p => p.At).ToArray();
 					if (grp.ChartType == Chart2DTypeEnum.Radar)
@@ -601,19 +595,13 @@ namespace C1.Win.C1Chart
 						if (all.Length >= 3 && grp.Radar.Filled) g.FillPolygon(fill, all);
 						if (all.Length >= 2) g.DrawPolygon(pen, all);
 					}
-					// Otherwise runs of consecutive points: a hole breaks the line or area.
+					// Otherwise runs of consecutive points: a hole breaks the line.
 					else foreach (PointF[] run in series.Select((p, j) => new { p.At, K = p.Point - j }).GroupBy(q => q.K, q => q.At).Select(q => q.ToArray()))
 					{
-						if (grp.ChartType == Chart2DTypeEnum.Area)
-						{
-							PointF[] poly = run.Concat(new[] { new PointF(run.Last().X, origin), new PointF(run[0].X, origin) }).ToArray();
-							g.FillPolygon(fill, poly);
-							g.DrawPolygon(outline, poly);
-						}
-						else if (run.Length > 1 && s.FitType == FitTypeEnum.Spline) g.DrawCurve(pen, run);
+						if (run.Length > 1 && s.FitType == FitTypeEnum.Spline) g.DrawCurve(pen, run);
 						else if (run.Length > 1) g.DrawLines(pen, run);
 					}
-					if (grp.ChartType != Chart2DTypeEnum.Area) DrawSymbols(g, s.SymbolStyle, all);
+					DrawSymbols(g, s.SymbolStyle, all);
 				}
 			}
 		}
@@ -662,10 +650,8 @@ namespace C1.Win.C1Chart
 			base.OnMouseDown(e);
 			Focus();
 			mDragged = false;
-			mDragMode = 0;
-			if (!Interaction.Enabled || !PlotRect().Contains(e.Location)) return;
-			mDragMode = Interaction.Matches(Interaction.TranslationData, e.Button) ? 1 : Interaction.Matches(Interaction.ZoomData, e.Button) ? 2 : 0;
-			mDragX = mDragX2 = e.X;
+			mPanning = Interaction.Enabled && PlotRect().Contains(e.Location) && Interaction.Matches(Interaction.TranslationData, e.Button);
+			mDragX = e.X;
 			mDragMin = ChartArea.AxisX.Min;
 			mDragMax = ChartArea.AxisX.Max;
 		}
@@ -676,22 +662,17 @@ namespace C1.Win.C1Chart
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			mDragged |= mDragMode != 0 && Math.Abs(e.X - mDragX) > 2;
-			if (mDragMode == 1) TryRange(mDragMin + DragX(mDragX) - DragX(e.X), mDragMax + DragX(mDragX) - DragX(e.X));
-			if (mDragMode != 2) return;
-			mDragX2 = Math.Max(PlotRect().Left, Math.Min(PlotRect().Right, e.X));
-			Invalidate();
+			mDragged |= mPanning && Math.Abs(e.X - mDragX) > 2;
+			if (mPanning) TryRange(mDragMin + DragX(mDragX) - DragX(e.X), mDragMax + DragX(mDragX) - DragX(e.X));
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
-			if (mDragMode == 2 && Math.Abs(mDragX2 - mDragX) > 2) TryRange(DragX(Math.Min(mDragX, mDragX2)), DragX(Math.Max(mDragX, mDragX2)));
-			mDragMode = 0;
-			Invalidate();
+			mPanning = false;
 			base.OnMouseUp(e);
 		}
 
-		// A pan or zoom drag is not a click (nor, when quickly repeated, a double click).
+		// A pan drag is not a click (nor, when quickly repeated, a double click).
 		protected override void OnMouseClick(MouseEventArgs e) { if (!mDragged) base.OnMouseClick(e); }
 		protected override void OnMouseDoubleClick(MouseEventArgs e) { if (!mDragged) base.OnMouseDoubleClick(e); }
 
