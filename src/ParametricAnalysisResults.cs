@@ -147,7 +147,7 @@ namespace Elnovex.PAR
 		{
 			mResults = null;
 
-			StreamReader reader = new StreamReader(path);
+			using StreamReader reader = new StreamReader(path);
 			string dataRow;
 			string[] tokens;
 
@@ -1055,14 +1055,13 @@ namespace Elnovex.PAR
 			string file = d.FileName;
 			d.Dispose();
 
+			Color colorFixed = combinationsGrid.Styles.Fixed.BackColor;
+			Color colorFixedInput = combinationsGrid.Styles["FixedInput"].BackColor;
+			Color colorFixedOutput = combinationsGrid.Styles["FixedOutput"].BackColor;
 			try
 			{
-				Color colorFixed = combinationsGrid.Styles.Fixed.BackColor;
-				Color colorFixedInput = combinationsGrid.Styles["FixedInput"].BackColor;
-				Color colorFixedOutput = combinationsGrid.Styles["FixedOutput"].BackColor;
-
 				// For the export, row 0 and the fixed column 0 are hidden and the header colours
-				// changed. They are put back after SaveExcel.
+				// changed. They are put back after SaveExcel, also when it fails.
 				combinationsGrid.Cols[0].Visible = false;
 				combinationsGrid.Rows[0].Visible = false;
 
@@ -1076,18 +1075,20 @@ namespace Elnovex.PAR
 							| C1.Win.C1FlexGrid.FileFlags.VisibleOnly
 							| C1.Win.C1FlexGrid.FileFlags.SaveMergedRanges
 							| C1.Win.C1FlexGrid.FileFlags.IncludeMergedRanges);
-
+			}
+			catch
+			{
+				MessageBox.Show(string.Format("Non è stato possibile esportare la tabella"), mApp, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+			finally
+			{
 				combinationsGrid.Rows[0].Visible = true;
 				combinationsGrid.Cols[0].Visible = true;
 
 				combinationsGrid.Styles.Fixed.BackColor = colorFixed;
 				combinationsGrid.Styles["FixedInput"].BackColor = colorFixedInput;
 				combinationsGrid.Styles["FixedOutput"].BackColor = colorFixedOutput;
-			}
-			catch
-			{
-				MessageBox.Show(string.Format("Non è stato possibile esportare la tabella"), mApp, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return false;
 			}
 			MessageBox.Show(
 				String.Format("La tabella è stata esportata nel seguente file: \r\n{0}", file),
@@ -1232,7 +1233,9 @@ namespace Elnovex.PAR
 				e.DrawCell(DrawCellFlags.Background | DrawCellFlags.Border);
 				// Colour cells show a 16×12 swatch with the text to its right.
 				e.Graphics.FillRectangle(brush, new Rectangle(e.Bounds.X + 3, e.Bounds.Y + 3, 16, 12));
-				e.Graphics.DrawString(e.Text, drawFont, new SolidBrush(colorFore), e.Bounds.X + 25, e.Bounds.Y + 2);
+				brush.Dispose();
+				using (Brush brushFore = new SolidBrush(colorFore))
+					e.Graphics.DrawString(e.Text, drawFont, brushFore, e.Bounds.X + 25, e.Bounds.Y + 2);
 				e.Handled = true;
 			}
 		}

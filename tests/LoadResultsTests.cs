@@ -89,6 +89,8 @@ namespace Elnovex.PAR.Tests
 
 				C1.Win.C1Chart.C1Chart chart = h.Get<C1.Win.C1Chart.C1Chart>("chart");
 				Assert.Equal(2, chart.ChartGroups[0].ChartData.SeriesList.Count);
+				// Once read, the results file is closed: the host can write it again.
+				File.WriteAllText(Path.Combine(h.Dir, "results.txt"), Host.Results);
 			}
 		}
 
@@ -145,6 +147,7 @@ namespace Elnovex.PAR.Tests
 			control.ReadResults(file);
 			Assert.Null(typeof(ParametricAnalysisResults).GetField("mResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control));
 			control.UpdateCombinationsGrid();
+			File.WriteAllText(file, "");
 			File.Delete(file);
 		}
 	}
