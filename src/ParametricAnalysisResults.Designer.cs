@@ -288,7 +288,7 @@ namespace Elnovex.PAR
 			this.panelChart.Location = new System.Drawing.Point(0, 118);
 			this.panelChart.Name = "panelChart";
 			this.panelChart.Size = new System.Drawing.Size(665, 315);
-			this.panelChart.Resize += new System.EventHandler(this.c1SplitterPanel2_Resize);
+			this.panelChart.Resize += new System.EventHandler(this.panelChart_Resize);
 			// 
 			// c1SplitContainer2
 			// 
@@ -401,7 +401,7 @@ namespace Elnovex.PAR
 			this.Controls.Add(this.c1SplitContainer1);
 			this.Controls.Add(this.toolStrip2);
 			this.Name = "ParametricAnalysisResults";
-			this.Load += new System.EventHandler(this.frmParametricAnalysis_Load);
+			this.Load += new System.EventHandler(this.ParametricAnalysisResults_Load);
 			((System.ComponentModel.ISupportInitialize)(this.c1SplitContainer1)).EndInit();
 			this.c1SplitContainer1.ResumeLayout(false);
 			this.panelCombinations.ResumeLayout(false);

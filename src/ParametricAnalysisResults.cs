@@ -67,7 +67,7 @@ namespace Elnovex.PAR
 			chart.MouseWheel += Chart_MouseWheel;
 		}
 
-		private void frmParametricAnalysis_Load(object sender, EventArgs e)
+		private void ParametricAnalysisResults_Load(object sender, EventArgs e)
 		{
 			LoadForm = true;
 
@@ -1108,7 +1108,7 @@ namespace Elnovex.PAR
 
 		#region Events
 
-		private void c1SplitterPanel2_Resize(object sender, EventArgs e)
+		private void panelChart_Resize(object sender, EventArgs e)
 		{
 			RidimensionaChart();
 		}
