@@ -903,16 +903,16 @@ namespace Elnovex.PAR
 
 			// The flag is set when at least one group-0 series is shown. If none is shown, the
 			// first series is hidden and left out of the legend.
-			bool isNothingVisible = false;
+			bool isAnySeriesShown = false;
 			foreach (CC.ChartDataSeries ds in chart.ChartGroups[0].ChartData.SeriesList)
 			{
 				if (ds.Display == CC.SeriesDisplayEnum.Show)
 				{
-					isNothingVisible = true;
+					isAnySeriesShown = true;
 					break;
 				}
 			}
-			if (!isNothingVisible && chart.ChartGroups[0].ChartData.SeriesList.Count > 0)
+			if (!isAnySeriesShown && chart.ChartGroups[0].ChartData.SeriesList.Count > 0)
 			{
 				CC.ChartDataSeries ds = chart.ChartGroups[0].ChartData.SeriesList[0];
 				ds.Display = CC.SeriesDisplayEnum.Hide;
