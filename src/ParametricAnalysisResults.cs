@@ -437,7 +437,6 @@ namespace Elnovex.PAR
 								{
 									val.Value[0] += data;
 									val.Value[1] += 1;
-									data0 = Math.Min(data0, data);
 								}
 								else
 								{
@@ -808,7 +807,6 @@ namespace Elnovex.PAR
 				int groupIndex = 0;
 				int ySeriesindex = 0;
 
-				groupIndex = 0;
 				// Every output adds one series to group 0, so group-0 series k always belongs to
 				// output k, even when it is hidden or excluded.
 				CC.ChartDataSeries series = new CC.ChartDataSeries(chart.ChartGroups[0].ChartData);
@@ -1078,7 +1076,7 @@ namespace Elnovex.PAR
 			}
 			catch
 			{
-				MessageBox.Show(string.Format("Non è stato possibile esportare la tabella"), mApp, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show("Non è stato possibile esportare la tabella", mApp, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 			finally
