@@ -1007,20 +1007,19 @@ namespace Elnovex.PAR
 
 			StreamWriter sw = new StreamWriter(mSelectionFile);
 
-			int parameterIndex = (int)combinationsGrid[combinationsGrid.RowSel, 1];
+			int selectedId = (int)combinationsGrid[combinationsGrid.RowSel, 1];
 
 			{
-				int noc = combinationsGrid.Footers.Descriptions.Count;
-				sw.WriteLine(parameterIndex);
+				int footerCount = combinationsGrid.Footers.Descriptions.Count;
+				sw.WriteLine(selectedId);
 				// Starts after the two fixed rows and stops before the footer rows.
-				for (int i = 2; i < combinationsGrid.Rows.Count - noc; i++)
+				for (int i = 2; i < combinationsGrid.Rows.Count - footerCount; i++)
 				{
-					CFG.Row fg = combinationsGrid.Rows[i];
-					if (fg.Visible)
+					CFG.Row row = combinationsGrid.Rows[i];
+					if (row.Visible)
 					{
-						int ia = (int)fg[1];
-						string s = String.Format("{0}", ia);
-						sw.WriteLine(s);
+						int id = (int)row[1];
+						sw.WriteLine(id);
 					}
 				}
 			}
